@@ -233,7 +233,7 @@ public class RoomManager : MonoBehaviour
           {
             this.gameTimer += Time.deltaTime;
             if (this.CheckGoal())
-              this.EndGame();
+              this.StartCoroutine(this.PreEndGame());
           }
           this.timerDisplay = "Time: " + this.GetTimeString(this.gameTimer);
           this.timerLabel.text = this.timerDisplay;
