@@ -442,6 +442,8 @@ public class RoomManager : MonoBehaviour
       this.endGameLabel.text = "Pawesome mess!";
     else
       this.endGameLabel.text = "Moar mess! Try again!";
+    if (this.gameWon)
+      this.UnlockLevels();
     if (!LevelManager.currGameMode.timeTrial)
     {
       switch (LevelManager.currGameMode.mode)
