@@ -61,7 +61,7 @@ public class MenuTests : GameTest
 		Assert.Equal(LevelManager.GUIStates.LEVELSELECT, LevelManager.currGUIState);
 		Run("load House0", "send RoomManager CinematicClicked");
 		Assert.Equal(2, Application.loadedLevel);
-		Run("load TestList", "load House0", "send RoomManager TestSceneClicked");
+		Run("load House0");
 		Assert.Contains("Loaded level House0", Run("send RoomManager TestSceneClicked"));
 	}
 }

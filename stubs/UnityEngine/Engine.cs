@@ -154,7 +154,7 @@ namespace UnityEngine
 				if (!(pair.Key is Component) || pair.Key is Transform) continue;
 				foreach (FieldInfo f in pair.Key.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized) continue;
+					if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					object v = f.GetValue(pair.Key);
 					Object o = v as Object;
 					f.SetValue(pair.Value, o != null && map.ContainsKey(o) ? map[o] : v);
