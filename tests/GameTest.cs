@@ -17,6 +17,8 @@ public abstract class GameTest
 		PlayerPrefs.DeleteAll();
 		Engine.ResetInput();
 		Time.timeScale = 1;
+		Screen.lockCursor = false;
+		Screen.showCursor = true;
 		QualitySettings.SetQualityLevel(0);
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		ControlManager.currController = 0;

@@ -77,7 +77,7 @@ public class PlayerTests : GameTest
 	[Fact]
 	public void PawSwatsBothWaysPokesAndPushesOnlyWhileOut()
 	{
-		Run("load House0", "frames 1", "enter Paw Book", "frames 1");
+		Assert.DoesNotContain("PawHit", Run("load House0", "frames 1", "enter Paw Book", "frames 1"));
 		Assert.False(Get<MeshRenderer>("Paw").enabled);
 		Assert.Equal(Vector3.zero, Get<Rigidbody>("Book").velocity);
 
