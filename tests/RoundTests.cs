@@ -3,6 +3,13 @@ using Xunit;
 
 public class RoundTests : GameTest
 {
+	/// <summary>The nine things of a Kitchen round hit the floor at once: 340 points, and the combo reaches x2.</summary>
+	static void KnockEveryKitchenRoundThing()
+	{
+		foreach (string thing in new[] { "Yarn", "Book", "\"Alarm Clock\"", "Mug", "Plate", "Toaster", "Pillow", "Lamp", "Sock" })
+			Run("hit " + thing + " Floor");
+	}
+
 	[Fact]
 	public void House0OpenedDirectlySetsUpTheLitterboxRound()
 	{
@@ -50,8 +57,7 @@ public class RoundTests : GameTest
 		Assert.Equal(0.12f, Get<UIProgressBar>("ProgressBar").value, 4);
 
 		Play("Kitchen");
-		foreach (string thing in new[] { "Yarn", "Book", "\"Alarm Clock\"", "Mug", "Plate", "Toaster", "Pillow", "Lamp", "Sock" })
-			Run("hit " + thing + " Floor");
+		KnockEveryKitchenRoundThing();
 		Assert.Equal("COMBO! x2", Label("ComboLabel"));
 		Run("frames 32");
 		Assert.Equal("680\n/500", Label("ScoreLabel"));
@@ -128,8 +134,7 @@ public class RoundTests : GameTest
 		Run("play Kitchen", "frames 3961");
 		Assert.False(Scenes.House0.rooms[2].unlocked);
 		Run("send ContinueButton OnClick", "play Kitchen", "frames 1");
-		foreach (string thing in new[] { "Yarn", "Book", "\"Alarm Clock\"", "Mug", "Plate", "Toaster", "Pillow", "Lamp", "Sock" })
-			Run("hit " + thing + " Floor");
+		KnockEveryKitchenRoundThing();
 		Run("frames 3961");
 		Assert.Equal("Pawesome mess!", Label("EndGameLabel"));
 		Run("send ContinueButton OnClick", "play Bedroom", "frames 1");

@@ -13,7 +13,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		/// <summary>One frame is 1/60 s of real time.</summary>
-		public const float FrameTime = 1 / 60f;
+		const float FrameTime = 1 / 60f;
 
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
@@ -372,7 +372,7 @@ namespace UnityEngine
 		public static void SetQualityLevel(int index) { level = index; }
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, LinuxPlayer }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, LinuxPlayer }
 
 	public static class Application
 	{
@@ -395,7 +395,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public enum KeyCode { None, Return, A, E, Q, JoystickButton0, JoystickButton4, JoystickButton5, JoystickButton13, JoystickButton14, JoystickButton16 }
+	public enum KeyCode { Return, A, E, Q, JoystickButton0, JoystickButton4, JoystickButton5, JoystickButton13, JoystickButton14, JoystickButton16 }
 
 	public class HideInInspector : Attribute
 	{

@@ -133,9 +133,8 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		/// <summary>Nothing is drawn, so the position is not kept.</summary>
+		public Rect(float x, float y, float width, float height) { }
 	}
 
 	public struct LayerMask

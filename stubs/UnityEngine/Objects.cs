@@ -84,13 +84,11 @@ namespace UnityEngine
 			return new[] { this }.Concat(transform.children.SelectMany(t => t.gameObject.Tree()));
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-
-		public void SendMessage(string methodName, object value)
+		public void SendMessage(string methodName)
 		{
 			bool received = false;
 			foreach (Component c in components.ToList())
-				received |= Engine.Call(c, methodName, value);
+				received |= Engine.Call(c, methodName);
 			if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
 		}
 
@@ -125,8 +123,8 @@ namespace UnityEngine
 		internal override bool alive { get { return !destroyed && gameObject.alive; } }
 
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public string tag { get { return gameObject.tag; } }
+		public override string name { get { return gameObject.name; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
@@ -177,7 +175,7 @@ namespace UnityEngine
 			set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse, VelocityChange }
 
 	public class Rigidbody : Component
 	{
@@ -21,12 +21,11 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
-		/// <summary>Force and Acceleration act over the step; Impulse is divided by the mass.</summary>
+		/// <summary>Force acts over the step; Impulse is divided by the mass.</summary>
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (isKinematic) return;
 			if (mode == ForceMode.Force) velocity += force / mass * Time.deltaTime;
-			else if (mode == ForceMode.Acceleration) velocity += force * Time.deltaTime;
 			else if (mode == ForceMode.Impulse) velocity += force / mass;
 			else velocity += force;
 		}
@@ -36,16 +35,7 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 
-		/// <summary>The rigidbody on this object or the nearest parent.</summary>
-		public Rigidbody attachedRigidbody
-		{
-			get
-			{
-				for (Transform t = transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody>()) return t.GetComponent<Rigidbody>();
-				return null;
-			}
-		}
+		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 
 	public class CapsuleCollider : Collider
@@ -67,8 +57,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point;
-		public float distance;
 		public Collider collider;
 	}
 
@@ -111,7 +99,7 @@ namespace UnityEngine
 				if (c == null || !g.activeInHierarchy || (layerMask & (1 << g.layer)) == 0 || !Enters(origin, d, g.transform, out distance) || distance > best) continue;
 				best = distance;
 				found = true;
-				hitInfo = new RaycastHit { point = origin + d * distance, distance = distance, collider = c };
+				hitInfo = new RaycastHit { collider = c };
 			}
 			return found;
 		}
