@@ -135,7 +135,7 @@ public static class Commands
 		if (value == null || (o != null && !o)) return "None";
 		if (o != null) return o.name;
 		if (value is LayerMask) return "mask " + ((LayerMask)value).value;
-		if (value.GetType().IsDefined(typeof(System.SerializableAttribute), false) && value.GetType().IsClass)
+		if (value.GetType().IsDefined(typeof(System.SerializableAttribute), false) && value.GetType().IsClass && !(value is IEnumerable))
 			return "{" + string.Join(", ", value.GetType().GetFields().Select(f => f.Name + " = " + Format(f.GetValue(value)))) + "}";
 		if (value is IEnumerable && !(value is string)) return "[" + string.Join(", ", ((IEnumerable)value).Cast<object>().Select(Format)) + "]";
 		return value.ToString();

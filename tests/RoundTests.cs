@@ -82,10 +82,14 @@ public class RoundTests : GameTest
 	[Fact]
 	public void ReachingTheGoalEndsTheRoundInSlowMotionWithTheHighScore()
 	{
+		// A timed round keeps the HUD, and with it the win sprite, up after the goal.
+		Play("Kitchen");
+		KnockEveryKitchenRoundThing();
+		Run("frames 32");
+		Assert.True(Up("WinSprites"));
 		Play("Bedroom");
 		string output = Run("hit Pillow Floor", "hit Sock Floor", "frames 1");
 		Assert.Contains("Sound: Win", output);
-		Assert.True(Up("WinSprites") || Up("PreEndGame"));
 		Assert.Equal(0.25f, Time.timeScale);
 		Assert.False(Up("MainHUD"));
 		Run("frames 361");

@@ -127,8 +127,7 @@ namespace UnityEngine
 
 		static bool Active(Component c)
 		{
-			Behaviour b = c as Behaviour;
-			return c.alive && c.gameObject.inScene && c.gameObject.activeInHierarchy && (b == null || b.enabled);
+			return c.alive && c.gameObject.inScene && c.gameObject.activeInHierarchy;
 		}
 
 		internal static void Added(Component c)
