@@ -146,7 +146,7 @@ public static class Scenes
 		paw.transform.localEulerAngles = new Vector3(0, 90, 0);
 		SwatPaw swat = Add<SwatPaw>(paw);
 		Add<Rigidbody>(paw).isKinematic = true;
-		Add<BoxCollider>(paw).isTrigger = true;
+		Add<BoxCollider>(paw);
 		Add<MeshRenderer>(paw);
 		Add<MeshFilter>(paw);
 		Add<AudioSource>(paw);
@@ -161,7 +161,7 @@ public static class Scenes
 
 		GameObject feet = Obj("Feet", player, 0, -0.5f, 0);
 		feet.layer = PlayerLayer;
-		Add<BoxCollider>(feet).isTrigger = true;
+		Add<BoxCollider>(feet);
 		Add<SetGrounded>(feet).player = player;
 		Engine.MakePrefab(player);
 		return player;
@@ -198,7 +198,7 @@ public static class Scenes
 	static GameObject Trigger(string name, Vector3 position)
 	{
 		GameObject trigger = Obj(name, null, position.x, position.y, position.z);
-		Add<BoxCollider>(trigger).isTrigger = true;
+		Add<BoxCollider>(trigger);
 		return trigger;
 	}
 

@@ -13,7 +13,7 @@ namespace UnityEngine
 	{
 	}
 
-	public class AudioSource : Behaviour
+	public class AudioSource : Component
 	{
 		public AudioClip clip;
 
@@ -23,7 +23,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public float fieldOfView = 60;
 	}

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's scene objects (UnityEngine.Object, GameObject, Component, Transform,
-// Behaviour, MonoBehaviour, ScriptableObject): a plain replacement with only the members that the game's
+// MonoBehaviour, ScriptableObject): a plain replacement with only the members that the game's
 // scripts call, not the real engine. The frame loop that drives them is in Engine.cs.
 using System;
 using System.Collections;
@@ -132,11 +132,7 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type) { return gameObject.GetComponentsInChildren(type); }
 	}
 
-	public class Behaviour : Component
-	{
-	}
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		/// <summary>Runs the routine at once up to its first yield; the frame loop resumes it.</summary>
 		public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }

@@ -33,8 +33,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool isTrigger;
-
 		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 
