@@ -66,13 +66,13 @@ public class SimpleSmoothMouseLook : MonoBehaviour
 			{
 				this._mouseAbsolute.x = Mathf.Clamp(this._mouseAbsolute.x, -this.clampInDegrees.x * 0.5f, this.clampInDegrees.x * 0.5f);
 			}
-			var xRotation = Quaternion.AngleAxis(-this._mouseAbsolute.y, targetOrientation * Vector3.right);
-			this.transform.localRotation = xRotation;
 			if (this.clampInDegrees.y < 360)
 			{
 				// The default of 180 keeps pitch within ±90 degrees.
 				this._mouseAbsolute.y = Mathf.Clamp(this._mouseAbsolute.y, -this.clampInDegrees.y * 0.5f, this.clampInDegrees.y * 0.5f);
 			}
+			var xRotation = Quaternion.AngleAxis(-this._mouseAbsolute.y, targetOrientation * Vector3.right);
+			this.transform.localRotation = xRotation;
 			// Applies the rotation captured in Start after the pitch, so look offsets are relative
 			// to it.
 			this.transform.localRotation *= targetOrientation;

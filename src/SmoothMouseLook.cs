@@ -42,10 +42,10 @@ public class SmoothMouseLook : MonoBehaviour
 		rotationX += Input.GetAxis("Mouse X") * sensitivityX;
 		rotArrayX.Add(rotationX);
 		
-		// An entry is dropped when the list reaches frameCounterX, so the average covers at most
-		// frameCounterX - 1 frames, which is 34 by default. The list is never empty here because
+		// An entry is dropped when the list passes frameCounterX, so the average covers at most
+		// frameCounterX frames, which is 35 by default. The list is never empty here because
 		// an entry was just added.
-		if (rotArrayX.Count >= frameCounterX) {
+		if (rotArrayX.Count > frameCounterX) {
 			rotArrayX.RemoveAt(0);
 		}
 		for(var i = 0; i < rotArrayX.Count; i++) {
@@ -56,9 +56,10 @@ public class SmoothMouseLook : MonoBehaviour
 
 		var averageY = 0f;
 		rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
+		rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
 		rotArrayY.Add(rotationY);
 		
-		if (rotArrayY.Count >= frameCounterY) {
+		if (rotArrayY.Count > frameCounterY) {
 			rotArrayY.RemoveAt(0);
 		}
 		for(var j = 0; j < rotArrayY.Count; j++) {
@@ -68,7 +69,6 @@ public class SmoothMouseLook : MonoBehaviour
 		
 		
 		xQuaternion = Quaternion.AngleAxis (average, Vector3.up);
-		// minimumY and maximumY are not applied here, so the vertical angle is not clamped.
 		yQuaternion = Quaternion.AngleAxis (averageY, Vector3.left);
 
 		transform.localRotation = originalRotation * xQuaternion * yQuaternion;

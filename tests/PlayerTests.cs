@@ -59,7 +59,9 @@ public class PlayerTests : GameTest
 		Run("load House0", "frames 1", "axis \"Mouse X\" 1", "frames 1", "axis \"Mouse X\" 0");
 		Assert.Equal(1, Player.transform.eulerAngles.y, 3);
 		Assert.Equal(0, Obj("FPSCamera").transform.localEulerAngles.y, 3);
-		Run("axis \"Mouse Y\" 100", "frames 5", "axis \"Mouse Y\" 0", "frames 40");
+		Run("axis \"Mouse Y\" 100", "frames 5");
+		Assert.Equal(270, Obj("FPSCamera").transform.localEulerAngles.x, 3);
+		Run("axis \"Mouse Y\" 0", "frames 40");
 		Assert.Equal(270, Obj("FPSCamera").transform.localEulerAngles.x, 3);
 		Assert.Equal(75, Get<Camera>("FPSCamera").fieldOfView);
 		Assert.Equal(75, Get<Camera>("PawCamera").fieldOfView);
@@ -72,6 +74,12 @@ public class PlayerTests : GameTest
 
 		Run("load House0Cinematic", "axis \"Mouse X\" 1", "frames 2");
 		Assert.Equal(3, Obj("CinematicCamera").transform.localEulerAngles.y, 3);
+		// One frame counted means no smoothing, and the pitch stops at maximumY.
+		Run("load House0Cinematic");
+		Get<SmoothMouseLook>("CinematicCamera").frameCounterX = 1;
+		Run("axis \"Mouse X\" 1", "axis \"Mouse Y\" 100", "frames 40");
+		Assert.Equal(80, Obj("CinematicCamera").transform.localEulerAngles.y, 3);
+		Assert.Equal(300, Obj("CinematicCamera").transform.localEulerAngles.x, 3);
 	}
 
 	[Fact]
