@@ -260,7 +260,7 @@ public class RoomManager : MonoBehaviour
           if (this.tickerTimerList[index] > 0.0f)
             this.tickerTimerList[index] = this.tickerTimerList[index] - Time.deltaTime;
         }
-        for (int index = 0; index < this.tickerTimerList.Count; ++index)
+        for (int index = this.tickerTimerList.Count - 1; index >= 0; --index)
         {
           if (this.tickerTimerList[index] <= 0.0f)
           {

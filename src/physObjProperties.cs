@@ -114,7 +114,7 @@ public class PhysObjProperties : MonoBehaviour
 
 		// Handles object hits and sounds.
 		if (collision.gameObject.tag == "Floor" && hasHitFloor != true) {
-			sound.clip = audioList[Random.Range(0,2)];
+			sound.clip = audioList[Random.Range(0,audioList.Length)];
 			sound.Play();
 			RoomManager manager = (RoomManager)GameObject.FindWithTag("RoomManager").GetComponent(typeof(RoomManager));
 			// The type name comes from objTypeList by enum position; an object tagged RoomManager
