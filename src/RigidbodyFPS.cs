@@ -55,7 +55,7 @@ public class RigidbodyFPS : MonoBehaviour {
 		thisCollider = (CapsuleCollider)GetComponent(typeof(CapsuleCollider));
 		
 		// The stored value 1 means toggle. A missing key or any other value means hold.
-		crouchToggle = ((PlayerPrefs.GetInt("CrouchToggle", 0) == 1) ? true : false);
+		crouchToggle = PlayerPrefs.GetInt("CrouchToggle", 0) == 1;
 	}
 	
 	public void Update () {
@@ -71,7 +71,7 @@ public class RigidbodyFPS : MonoBehaviour {
 		if (ControlManager.currController == 1 || ControlManager.currController == 2) {
 			crouchToggle = true;
 		} else if (ControlManager.currController == 0){
-			crouchToggle = ((PlayerPrefs.GetInt("CrouchToggle", 0) == 1) ? true : false);
+			crouchToggle = PlayerPrefs.GetInt("CrouchToggle", 0) == 1;
 		}
 
 		//Only control player if time is not frozen.
@@ -260,7 +260,7 @@ public class RigidbodyFPS : MonoBehaviour {
 		//dir = -1      means for crouching
 		//dir = 1       means for standing up
 		if (dir == -1) {
-			// This only shrinks a collider whose height is exactly 1, and line 260 only restores
+			// This only shrinks a collider whose height is exactly 1, and standing up only restores
 			// one of exactly crouchAmount. This pairing holds only while crouchAmount is 0.5 and
 			// the standing height is 1. Any other value leaves the collider unchanged.
 			if(thisCollider.height == 1){
@@ -273,10 +273,10 @@ public class RigidbodyFPS : MonoBehaviour {
 				// The camera moves crouchAmount*8 units per second, which is 4 per second at 0.5.
 				// It is clamped so it never passes cameraCrouchY.
 				if (FPSCamera.transform.localPosition.y-crouchAmount*Time.deltaTime*8 < cameraCrouchY) {
-					FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = 
+					FPSCamera.transform.localPosition =
 					new Vector3(FPSCamera.transform.localPosition.x, cameraCrouchY, FPSCamera.transform.localPosition.z);
 				} else {
-					FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = 
+					FPSCamera.transform.localPosition =
 					new Vector3(FPSCamera.transform.localPosition.x, FPSCamera.transform.localPosition.y-crouchAmount*Time.deltaTime*8, FPSCamera.transform.localPosition.z);
 				}
 			}
@@ -291,10 +291,10 @@ public class RigidbodyFPS : MonoBehaviour {
 				}
 				if (FPSCamera.transform.localPosition.y < cameraDefaultY) {
 					if (FPSCamera.transform.localPosition.y+crouchAmount*Time.deltaTime*8 > cameraDefaultY) {
-						FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = 
+						FPSCamera.transform.localPosition =
 						new Vector3(FPSCamera.transform.localPosition.x, cameraDefaultY, FPSCamera.transform.localPosition.z);
 					} else {
-						FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = FPSCamera.transform.localPosition = 
+						FPSCamera.transform.localPosition =
 						new Vector3(FPSCamera.transform.localPosition.x, FPSCamera.transform.localPosition.y+crouchAmount*Time.deltaTime*8, FPSCamera.transform.localPosition.z);
 					}
 				}
