@@ -78,18 +78,18 @@ public class SwatPaw : MonoBehaviour
 		lastSwat = 2;
 		pawLayer = LayerMask.NameToLayer("Paw");
 		physObjLayer = LayerMask.NameToLayer("PhysObj");
-		thisMeshRenderer = (MeshRenderer)GetComponent<MeshRenderer>();
-		thisMeshFilter = (MeshFilter)GetComponent<MeshFilter>();
+		thisMeshRenderer = GetComponent<MeshRenderer>();
+		thisMeshFilter = GetComponent<MeshFilter>();
 		thisTransform = transform;
 		thisRigidbody = GetComponent<Rigidbody>();
 		thisCollider = GetComponent<Collider>();
 
-		outlineMeshFilter = (MeshFilter)outlineObj.GetComponent<MeshFilter>();
-		outlineMeshRenderer = (MeshRenderer)outlineObj.GetComponent<MeshRenderer>();
+		outlineMeshFilter = outlineObj.GetComponent<MeshFilter>();
+		outlineMeshRenderer = outlineObj.GetComponent<MeshRenderer>();
 		
-		stats = (RoomManager)GameObject.FindWithTag("RoomManager").GetComponent<RoomManager>();
+		stats = GameObject.FindWithTag("RoomManager").GetComponent<RoomManager>();
 		
-		swatSound = (AudioSource)GetComponent<AudioSource>();
+		swatSound = GetComponent<AudioSource>();
 
 		swatAudioList[0] = swatAudios.swatAudio1;
 		swatAudioList[1] = swatAudios.swatAudio2;

@@ -19,7 +19,7 @@ public class SwitchLaserTarget : MonoBehaviour
 	
     public virtual void Start()
 	{
-		laserPointerScript = (LaserPointerLook)GameObject.Find("LaserPointer").GetComponent<LaserPointerLook>();
+		laserPointerScript = GameObject.Find("LaserPointer").GetComponent<LaserPointerLook>();
 		
 		startPosition = transform.position;
 		newPosition = new Vector3(Random.Range(startPosition.x - range, startPosition.x + range), Random.Range(startPosition.y - range, startPosition.y + range), Random.Range(startPosition.z - range, startPosition.z + range));
