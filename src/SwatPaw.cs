@@ -283,11 +283,11 @@ public class SwatPaw : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Only objects on layer 11 are pushed. The impulse grows linearly with mass: a mass of 1 gives
-	/// 6.316 + 3.684 = 10, and a mass of 5 gives 24.736. swatForce is not used here.
+	/// Only objects on the PhysObj layer are pushed. The impulse grows linearly with mass: a mass
+	/// of 1 gives 6.316 + 3.684 = 10, and a mass of 5 gives 24.736. swatForce is not used here.
 	/// </summary>
 	public virtual void OnTriggerEnter(Collider collider) {
-		if (collider.gameObject.layer == 11) {
+		if (collider.gameObject.layer == physObjLayer) {
 			
 			var mass = collider.attachedRigidbody.mass;
 			var killForce = 6.316f + 3.684f * mass;
