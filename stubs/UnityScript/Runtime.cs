@@ -1,12 +1,5 @@
-// Stand-in for the UnityScript/Boo runtime (Boo.Lang.Runtime, UnityScript.Lang): the two namespaces
-// that RoomManager imports and the one class it builds, not the real runtime.
-namespace Boo.Lang.Runtime
-{
-	internal static class RuntimeServices
-	{
-	}
-}
-
+// Stand-in for the UnityScript runtime (UnityScript.Lang): the one class that RoomManager builds, not
+// the real runtime.
 namespace UnityScript.Lang
 {
 	/// <summary>UnityScript's dynamic array; RoomManager only creates one.</summary>
