@@ -70,7 +70,7 @@ public class RoomManager : MonoBehaviour
       LevelManager.currHouse = LevelManager.house0;
       LevelManager.currRoom = LevelManager.currHouse.rooms[System.Array.IndexOf<string>(LevelManager.currHouse.roomNames, "Litterbox")];
       LevelManager.currGameMode = LevelManager.currRoom.gameMode;
-      this.gameTimer = !LevelManager.currGameMode.timeTrial ? (float) LevelManager.currGameMode.gameTimer : 0.0f;
+      this.gameTimer = !LevelManager.currGameMode.timeTrial ? LevelManager.currGameMode.gameTimer : 0.0f;
       LevelManager.currRoom.spawnName = this.forceSpawn;
       Time.timeScale = 1f;
       this.currGameState = GameStates.MAIN;
@@ -101,8 +101,8 @@ public class RoomManager : MonoBehaviour
       string roomName = LevelManager.currHouse.roomNames[index];
       // GameObject.Find cannot see inactive objects, so each room is looked up before it is
       // switched off.
-      if (System.Array.IndexOf<string>(LevelManager.currRoom.activeRooms, roomName) == -1 && GameObject.Find(LevelManager.currHouse.roomNames[index].ToString()) != null)
-        GameObject.Find(LevelManager.currHouse.roomNames[index].ToString()).SetActive(false);
+      if (System.Array.IndexOf<string>(LevelManager.currRoom.activeRooms, roomName) == -1 && GameObject.Find(roomName) != null)
+        GameObject.Find(roomName).SetActive(false);
     }
     // A locked door is made kinematic so physics cannot swing it. doorsLocked and doorNames need
     // at least doorCount entries.
@@ -147,12 +147,12 @@ public class RoomManager : MonoBehaviour
     // A time trial counts up from zero; other timed modes count down from the mode's gameTimer.
     if (LevelManager.currGameMode.timed)
     {
-      this.gameTimer = !LevelManager.currGameMode.timeTrial ? (float) LevelManager.currGameMode.gameTimer : 0.0f;
+      this.gameTimer = !LevelManager.currGameMode.timeTrial ? LevelManager.currGameMode.gameTimer : 0.0f;
       this.timerDisplay = "Time: " + this.GetTimeString(this.gameTimer);
     }
     else
       GameObject.Find("TimerUI").SetActive(false);
-    this.scoreMultiplier = (float) this.multiplierIncrement;
+    this.scoreMultiplier = this.multiplierIncrement;
     // Mode 0 only counts toppled objects and has no goal. Mode 1 shows score against targetScore,
     // and mode 2 shows the count against targetNum.
     switch (LevelManager.currGameMode.mode)
@@ -304,14 +304,11 @@ public class RoomManager : MonoBehaviour
         // scoreMultiplier starts at 9 and gains 1 per hit, so the multiplier is floor(m / 9): x2
         // arrives on the ninth hit (18), x3 on the eighteenth (27).
         this.scoreMultiplier += 1f;
-        if (Mathf.FloorToInt(this.scoreMultiplier / (float) this.multiplierIncrement) >= 2)
-          this.comboLabel.text = "COMBO! x" + Mathf.FloorToInt(this.scoreMultiplier / (float) this.multiplierIncrement);
+        if (Mathf.FloorToInt(this.scoreMultiplier / this.multiplierIncrement) >= 2)
+          this.comboLabel.text = "COMBO! x" + Mathf.FloorToInt(this.scoreMultiplier / this.multiplierIncrement);
         this.comboTimer = 0.5f;
         if (!this.inCombo)
-        {
           this.StartCoroutine(this.UpdateComboTimer());
-          break;
-        }
         break;
       case 2:
         switch (LevelManager.currGameMode.missionVariant)
@@ -331,7 +328,7 @@ public class RoomManager : MonoBehaviour
             break;
         }
         // Once the goal is met the bar is pinned full. Otherwise, 3 of 12 targets gives 0.25.
-        this.completePercent = !this.gameWon ? (float) this.objectsHit * 1f / ((float) LevelManager.currGameMode.targetNum * 1f) : 1f;
+        this.completePercent = !this.gameWon ? (float) this.objectsHit / LevelManager.currGameMode.targetNum : 1f;
         this.progressBar.value = this.completePercent;
         break;
       case 3:
@@ -342,8 +339,8 @@ public class RoomManager : MonoBehaviour
       str = str + ": " + points.ToString("n0");
     // Holds only on the hit that reaches a new step (18, 27, ...). In modes other than 1 the value
     // stays at 9, so no combo text is added there.
-    if (this.scoreMultiplier % (float) this.multiplierIncrement == 0.0f && this.scoreMultiplier > (float) this.multiplierIncrement)
-      str = str + "\nCombo! x" + Mathf.FloorToInt(this.scoreMultiplier / (float) this.multiplierIncrement);
+    if (this.scoreMultiplier % this.multiplierIncrement == 0.0f && this.scoreMultiplier > this.multiplierIncrement)
+      str = str + "\nCombo! x" + Mathf.FloorToInt(this.scoreMultiplier / this.multiplierIncrement);
     this.tickerList.Add(str);
     this.tickerTimerList.Add(2f);
   }
@@ -367,16 +364,16 @@ public class RoomManager : MonoBehaviour
     // A combo of zero points adds nothing and leaves the multiplier as it is.
     if (this.tempScore > 0)
     {
-      int multiplier = Mathf.FloorToInt(this.scoreMultiplier / (float) this.multiplierIncrement);
+      int multiplier = Mathf.FloorToInt(this.scoreMultiplier / this.multiplierIncrement);
       int comboScore = multiplier * this.tempScore;
       this.tickerList.Add(this.tempScore.ToString("n0") + " x " + multiplier + "\n= " + comboScore.ToString("n0") + "\n");
       this.tickerTimerList.Add(3f);
       this.score += comboScore;
       this.lastScore = comboScore;
       this.tempScore = 0;
-      this.scoreMultiplier = (float) this.multiplierIncrement;
+      this.scoreMultiplier = this.multiplierIncrement;
       // Progress in score mode is score over targetScore: 600 of 2,000 gives 0.3.
-      this.completePercent = !this.gameWon ? (float) this.score * 1f / ((float) LevelManager.currGameMode.targetScore * 1f) : 1f;
+      this.completePercent = !this.gameWon ? (float) this.score / LevelManager.currGameMode.targetScore : 1f;
       this.progressBar.value = this.completePercent;
     }
   }
