@@ -334,14 +334,14 @@ public class RoomManager : MonoBehaviour
       case 3:
         break;
     }
-    string str = name;
+    string tickerText = name;
     if (LevelManager.currGameMode.mode == 1)
-      str = str + ": " + points.ToString("n0");
+      tickerText = tickerText + ": " + points.ToString("n0");
     // Holds only on the hit that reaches a new step (18, 27, ...). In modes other than 1 the value
     // stays at 9, so no combo text is added there.
     if (this.scoreMultiplier % this.multiplierIncrement == 0.0f && this.scoreMultiplier > this.multiplierIncrement)
-      str = str + "\nCombo! x" + Mathf.FloorToInt(this.scoreMultiplier / this.multiplierIncrement);
-    this.tickerList.Add(str);
+      tickerText = tickerText + "\nCombo! x" + Mathf.FloorToInt(this.scoreMultiplier / this.multiplierIncrement);
+    this.tickerList.Add(tickerText);
     this.tickerTimerList.Add(2f);
   }
 
@@ -390,17 +390,17 @@ public class RoomManager : MonoBehaviour
 
   public virtual bool CheckGoal()
   {
-    bool flag = false;
+    bool goalReached = false;
     switch (LevelManager.currGameMode.mode)
     {
       case 1:
-        flag = this.score >= LevelManager.currGameMode.targetScore;
+        goalReached = this.score >= LevelManager.currGameMode.targetScore;
         break;
       case 2:
-        flag = this.objectsHit >= LevelManager.currGameMode.targetNum;
+        goalReached = this.objectsHit >= LevelManager.currGameMode.targetNum;
         break;
     }
-    return flag;
+    return goalReached;
   }
 
   /// <summary>
@@ -607,9 +607,9 @@ public class RoomManager : MonoBehaviour
   /// </summary>
   public virtual string GetTimeString(float t)
   {
-    int num = (int) (t % 3600f / 60f);
-    float num1 = t % 60f;
-    return num.ToString("00") + ":" + num1.ToString("00.00");
+    int minutes = (int) (t % 3600f / 60f);
+    float seconds = t % 60f;
+    return minutes.ToString("00") + ":" + seconds.ToString("00.00");
   }
 
   /// <summary>
