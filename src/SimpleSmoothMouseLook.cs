@@ -49,7 +49,7 @@ public class SimpleSmoothMouseLook : MonoBehaviour
 		this.ctrlLookX = ControlManager.controlList[ControlManager.currController].lookX;
 		this.ctrlLookY = ControlManager.controlList[ControlManager.currController].lookY;
 		// While paused, input is neither read nor accumulated, so the view stays put.
-		if ((Time.timeScale != 0))
+		if (Time.timeScale != 0)
 		{
 			var targetOrientation = Quaternion.Euler(this.targetDirection);
 			var targetCharacterOrientation = Quaternion.Euler(this.targetCharacterDirection);
@@ -103,6 +103,4 @@ public class SimpleSmoothMouseLook : MonoBehaviour
 		this.PawCamera.fieldOfView = PlayerPrefs.GetInt("FOV", 60);
 		this.sensitivity = new Vector2(PlayerPrefs.GetInt("Sensitivity", 60), PlayerPrefs.GetInt("Sensitivity", 60));
 	}
-	
-	public virtual void Main() {}
 }

@@ -16,6 +16,4 @@ public class StartIntroCinematic : MonoBehaviour
 	}
 	
 	public virtual void Update() {}
-	
-	public virtual void Main() {}
 }

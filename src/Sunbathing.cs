@@ -39,6 +39,4 @@ public class Sunbathing : MonoBehaviour
 			this.bathingTimer = 0;
 		}
 	}
-	
-	public virtual void Main() {}
 }
