@@ -13,9 +13,9 @@ public class LevelSpec : MonoBehaviour
 	public void Awake() {
 		instance = this;
 		// Swaps in clones so runtime edits touch copies, not the House assets.
-		House[] levels2 = new House[levels.Length];
+		House[] clones = new House[levels.Length];
 		for(int i = 0; i < levels.Length; i++)
-			levels2[i] = (House)Object.Instantiate(levels[i]);
-		levels = levels2;
+			clones[i] = (House)Object.Instantiate(levels[i]);
+		levels = clones;
 	}
 }
