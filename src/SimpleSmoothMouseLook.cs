@@ -76,7 +76,7 @@ public class SimpleSmoothMouseLook : MonoBehaviour
 			// Applies the rotation captured in Start after the pitch, so look offsets are relative
 			// to it.
 			this.transform.localRotation *= targetOrientation;
-			var yRotation = new Quaternion();
+			Quaternion yRotation;
 			// With a body, yaw turns the body and the camera keeps only pitch. Without one, the
 			// camera takes both.
 			if (this.characterBody)
